@@ -127,7 +127,7 @@ namespace CashDrawer.Test
                 case DrawerStatus.NotConnected: return "Non connecté";
                 case DrawerStatus.Closed: return "Fermé";
                 case DrawerStatus.Open: return "Ouvert";
-                case DrawerStatus.AlreadyOpen: return "Etait déjà ouvert";
+                case DrawerStatus.WasAlreadyOpen: return "Etait déjà ouvert";
                 // Any status not listed shows its enum name, and the light turns red through
                 // GetStatusColor's default.
                 default: return string.Format("Etat inconnu : {0}", status);
@@ -141,7 +141,7 @@ namespace CashDrawer.Test
                 case DrawerStatus.NotConnected: return new SolidColorBrush(Colors.Gray);
                 case DrawerStatus.Closed: return new SolidColorBrush(Colors.Blue ); // Indicate closed and ready for use
                 case DrawerStatus.Open: return new SolidColorBrush(Colors.LimeGreen); // Indicate open
-                case DrawerStatus.AlreadyOpen: return new SolidColorBrush(Colors.Orange);
+                case DrawerStatus.WasAlreadyOpen: return new SolidColorBrush(Colors.Orange);
                 default: return new SolidColorBrush(Colors.Red);
             }
         }
