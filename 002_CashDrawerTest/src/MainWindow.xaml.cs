@@ -59,15 +59,14 @@ namespace CashDrawer.Test
         {
             try
             {
-                DrawerStatus status = _driver.GetStatus();
-                String txt = GetStatusText(status);
-                
-                // System.Timers.Timer raises Elapsed on a thread-pool thread, so the brush and
-                // text updates must be marshalled to the UI thread; touching the controls directly
-                // would throw.
+                // System.Timers.Timer raises Elapsed on a thread-pool thread, so the driver read and
+                // the brush and text updates are marshalled to the UI thread, where the click and
+                // selection handlers also call the driver; touching the controls directly would throw.
                 this.status.Dispatcher.Invoke(() =>
                 {
-                    
+                    DrawerStatus status = _driver.GetStatus();
+                    String txt = GetStatusText(status);
+
                     // Status led
                     RefreshStatus(status);
 
