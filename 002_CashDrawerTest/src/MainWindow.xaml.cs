@@ -65,7 +65,6 @@ namespace CashDrawer.Test
                 this.status.Dispatcher.Invoke(() =>
                 {
                     DrawerStatus status = _driver.GetStatus();
-                    String txt = GetStatusText(status);
 
                     // Status led
                     RefreshStatus(status);
